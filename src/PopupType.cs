@@ -1,0 +1,9 @@
+/// <summary>
+/// An unset PopupType defaults to CancelGame, the zero value.
+/// </summary>
+public enum PopupType
+{
+    CancelGame,
+    MoreGames,
+    Tutorial
+}

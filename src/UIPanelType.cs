@@ -1,0 +1,12 @@
+/// <summary>
+/// An unset field defaults to MainScreen; Empty must be assigned explicitly.
+/// </summary>
+public enum UiPanelType
+{
+    MainScreen,
+    Lobby,
+    InGame,
+    Settings,
+    Result,
+    Empty
+}
