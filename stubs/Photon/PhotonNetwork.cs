@@ -61,7 +61,7 @@ public static class PhotonNetwork
     {
         Later(() =>
         {
-            room = new Room(roomName ?? System.Guid.NewGuid().ToString(), roomOptions);
+            room = new Room(roomOptions);
             Raise("OnCreatedRoom");
             Raise("OnJoinedRoom");
         });
@@ -143,15 +143,11 @@ class PhotonRunner : MonoBehaviour
 
 public class Room
 {
-    public string Name { get; }
-    public int MaxPlayers { get; }
     public Hashtable CustomProperties { get; }
     public int PlayerCount => PhotonNetwork.playerList.Length;
 
-    internal Room(string name, RoomOptions options)
+    internal Room(RoomOptions options)
     {
-        Name = name;
-        MaxPlayers = options.MaxPlayers;
         CustomProperties = options.CustomRoomProperties ?? new Hashtable();
     }
 }

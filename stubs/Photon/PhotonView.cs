@@ -31,7 +31,6 @@ public class PhotonPlayer
     public int ID { get; }
     public bool IsLocal { get; }
     public string NickName { get; set; }
-    public bool IsMasterClient => IsLocal && PhotonNetwork.isMasterClient;
 
     public PhotonPlayer(bool isLocal, int actorID, string name)
     {
