@@ -107,8 +107,7 @@ namespace UnityEngine
     public static class Physics
     {
         public static Collider[] OverlapSphere(Vector3 position, float radius) =>
-            World.All().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>())
-                .Where(c => c.enabled && c.Reaches(position, radius)).ToArray();
+            World.Active<Collider>().Where(c => c.enabled && c.Reaches(position, radius)).ToArray();
     }
 
     public class Renderer : Component

@@ -129,8 +129,10 @@ namespace UnityEngine
         internal static IEnumerable<GameObject> Tree(GameObject g) =>
             new[] { g }.Concat(g.transform.children.ToList().SelectMany(c => Tree(c.gameObject)));
 
-        static IEnumerable<T> Live<T>() where T : Behaviour =>
-            All().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).Where(b => b.enabledFlag).ToList();
+        // The components of type T on the objects that are active in the hierarchy.
+        internal static List<T> Active<T>() => All().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToList();
+
+        static IEnumerable<T> Live<T>() where T : Behaviour => Active<T>().Where(b => b.enabledFlag).ToList();
 
         internal static void Attach(Transform t, Transform parent)
         {
@@ -298,7 +300,7 @@ namespace UnityEngine
 
         static void Triggers()
         {
-            var colliders = All().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled).ToList();
+            var colliders = Active<Collider>().Where(c => c.enabled).ToList();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)

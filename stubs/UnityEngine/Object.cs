@@ -29,8 +29,7 @@ namespace UnityEngine
         }
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
-        public static T[] FindObjectsOfType<T>() where T : Object =>
-            World.All().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
+        public static T[] FindObjectsOfType<T>() where T : Object => World.Active<T>().ToArray();
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
