@@ -110,9 +110,8 @@ public class GameTests : GameWorld
 
         Host.Reset();
         SceneBuilder.Build();
-        Run("wait 1", "click Settings", "wait 0.5");
+        Assert.Contains("Name: Ace", Run("wait 1", "click Settings", "wait 0.5", "look"));
         Assert.Equal("Head2", Head);
-        Assert.Equal("Ace", Find<UiPanel_Settings>().input.text);
         Run("click Next", "click Back", "wait 0.5");
         Assert.Equal("Head2", Head);
 

@@ -77,6 +77,7 @@ namespace UnityEngine
                 foreach (var c in g.components)
                     if (c is Text t) Console.WriteLine(g.name + ": " + t.text);
                     else if (c is TextMesh m) Console.WriteLine(g.name + ": " + m.text);
+                    else if (c is InputField f) Console.WriteLine(g.name + ": " + f.text);
                 var b = g.GetComponent<Button>();
                 if (b != null) Console.WriteLine("[" + g.name + "]" + (Pressable(b) ? "" : " (off)"));
             }
