@@ -69,6 +69,14 @@ public class GamePlayManager : MonoBehaviour
         }
     }
 
+    void FixedUpdate()
+    {
+        if (_fsm.CurrentState != null)
+        {
+            _fsm.CurrentState.OnFixedUpdate();
+        }
+    }
+
     public void FsmTransition(GameFsmTransition transition)
     {
         _fsm.DoTransition(transition.ToString());

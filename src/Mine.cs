@@ -82,6 +82,8 @@ public class Mine : Photon.MonoBehaviour
 
     private void AutoDestroy()
     {
+        // Until the destroy comes back from the server, the mine no longer looks for its target.
+        _target = null;
         if (photonView.isMine)
             photonView.RPC("DstroyRemotely", PhotonTargets.AllViaServer);
     }

@@ -81,7 +81,8 @@ public class PlayerController : Photon.MonoBehaviour
     {
         QuickCall<OnGameStarted>.RemoveListner(OnGameStarted);
 
-        if (photonView.isMine && !isBoot)
+        // A bot registered in OnEnable before InitPlayer set isBoot, so only ownership is checked.
+        if (photonView.isMine)
         {
             QuickCall<ActivateCurrentPowerup>.RemoveListner(ActivateCurrentPowerup);
         }

@@ -108,6 +108,8 @@ public class ProjectileRocket : Photon.MonoBehaviour
 
     private void AutoDestroy()
     {
+        // Until the destroy comes back from the server, the rocket no longer looks for its target.
+        _target = null;
         if(photonView.isMine)
             photonView.RPC("DstroyRemotely", PhotonTargets.AllViaServer);
     }

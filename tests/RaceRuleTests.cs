@@ -1,7 +1,8 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The race's rules: gates, the slot machine and the quit popup at the run's end.</summary>
+/// <summary>The race's rules: gates, the slot machine, mines and rockets, and the quit popup at the run's end.</summary>
 public class RaceRuleTests : GameWorld
 {
     static T Drop<T>(PullType type, PlayerController racer) where T : PulledObject
@@ -52,6 +53,35 @@ public class RaceRuleTests : GameWorld
         Assert.False(Playing(E_SFX_Single.SlotsLoop));
         Assert.DoesNotContain("[Powerup]", Run("click Powerup", "look"));
         Assert.True(Playing(E_SFX_Single.ActivatePowerup));
+    }
+
+    class HitCounter : MonoBehaviour
+    {
+        public int hits;
+        [PunRPC] void RpcGetHit(float slowDownTime) => hits++;
+    }
+
+    [Fact]
+    public void AMineOrRocketHitsARivalInReachOnce()
+    {
+        var player = Race();
+        var bot = Object.FindObjectsOfType<PlayerController>().First(o => o.isBoot);
+        var counter = bot.gameObject.AddComponent<HitCounter>();
+        var mine = PhotonNetwork.Instantiate("Mine", player.transform.position, Quaternion.identity, 0).GetComponent<Mine>();
+        mine.Initialize(PhotonNetwork.player.ID.ToString(), bot.bootID);
+        Run("wait 0.05");
+        bot.transform.position = mine.transform.position - new Vector3(0.4f, 0, 0);
+        Run("wait 0.3");
+        Assert.Equal(1, counter.hits);
+        Assert.Null(Find<Mine>());
+
+        var rocket = PhotonNetwork.Instantiate("Rocket", player.transform.position, Quaternion.identity, 0).GetComponent<ProjectileRocket>();
+        rocket.Initialize(PhotonNetwork.player.ID.ToString(), bot.bootID, (byte)(bot.currentColor == ColorType.Yellow ? 1 : 0));
+        Run("wait 0.05");
+        bot.transform.position = rocket.transform.position + new Vector3(0.3f, 0, 0);
+        Run("wait 0.3");
+        Assert.Equal(2, counter.hits);
+        Assert.Null(Find<ProjectileRocket>());
     }
 
     [Fact]

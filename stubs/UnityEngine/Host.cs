@@ -275,8 +275,9 @@ namespace UnityEngine
                     b.started = true;
                     Call(b, "Start");
                 }
-            foreach (var b in Live<MonoBehaviour>().Where(b => b.started && FindMethod(b.GetType(), "Update") != null))
-                if (b.enabledFlag && b.gameObject.activeInHierarchy && !b.destroyed) Call(b, "Update");
+            foreach (var name in new[] { "FixedUpdate", "Update" })
+                foreach (var b in Live<MonoBehaviour>().Where(b => b.started && FindMethod(b.GetType(), name) != null))
+                    if (b.enabledFlag && b.gameObject.activeInHierarchy && !b.destroyed) Call(b, name);
             foreach (var i in invokes.ToList())
             {
                 if (!i.owner) { invokes.Remove(i); continue; }
