@@ -104,12 +104,10 @@ public class PlayerManager : MSingleton<PlayerManager> {
 	public List<InGamePlayer> GetPlayersInAreaOfUser(string userID, float area){
 		Vector3 userPosition = GePlayer(userID).controller.transform.position;
 		
-		List<InGamePlayer> playersInArea = _inGamePlayers
+		return _inGamePlayers
 			.Where(o => o.photonPlayerID != userID)
 				.Where(o => Vector3.Distance(o.controller.transform.position, userPosition) < area)
 					.ToList();
-		
-		return playersInArea;
 	}
 	
 	public List<WinnerData> GetCurrentResultBoard(){

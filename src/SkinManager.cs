@@ -33,7 +33,7 @@ public class SkinManager : MSingleton<SkinManager> {
 	public GameObject CreateSkin(int headID, int bodyID, int rocketID, bool isLocal, Transform parent){
 		// Spawned away from the scene and then reset under the parent, so it sits at the parent's
 		// origin with unit scale.
-		GameObject skin = GameObject.Instantiate (baseSkin, Vector3.one * -50, Quaternion.identity) as GameObject;
+		GameObject skin = GameObject.Instantiate (baseSkin, Vector3.one * -50, Quaternion.identity);
 		
 		skin.transform.SetParent (parent);
 		skin.transform.localPosition = Vector3.zero;

@@ -101,7 +101,6 @@ public class SwipeFinger : MonoBehaviour {
 		// Blocks input in Update until the return animation finishes.
 		_isLocked = true;
 
-		float animationSpeed = _releaseAnimationTime;
 		float elapsedTime = 0;
 		
 		Vector3 startPos = knob.position;
@@ -110,9 +109,9 @@ public class SwipeFinger : MonoBehaviour {
 		// The power is taken at release, before the knob moves back.
 		int precent = (int)(knobDistance * 100 / _maxDrag);
 
-		while(elapsedTime < animationSpeed)
+		while(elapsedTime < _releaseAnimationTime)
 		{
-			knob.position = Vector3.Lerp(startPos, mainTransform.position, (elapsedTime / animationSpeed));
+			knob.position = Vector3.Lerp(startPos, mainTransform.position, (elapsedTime / _releaseAnimationTime));
 			elapsedTime += Time.deltaTime;
 			yield return null;
 		}

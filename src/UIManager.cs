@@ -15,9 +15,7 @@ public class UIManager : MController<UiPanelType>
     /// </summary>
     public T GetPanel<T>(UiPanelType panelType) where T : MView<UiPanelType>
     {
-        var toReturn = panels.SingleOrDefault(o => o.Type == panelType) as T;
-
-        return toReturn;
+        return panels.SingleOrDefault(o => o.Type == panelType) as T;
     }
 
     public override void SwitchPanel(UiPanelType panelToOpen)

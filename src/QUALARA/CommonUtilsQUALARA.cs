@@ -83,8 +83,7 @@ namespace QUALARA {
 		private MView<T> GetPanel(T panelType) {
 			// SingleOrDefault throws if two panels report the same Type, and gives null if none
 			// does.
-			var panle = panels.SingleOrDefault(o => EqualityComparer<T>.Default.Equals(o.Type, panelType));
-			return panle;
+			return panels.SingleOrDefault(o => EqualityComparer<T>.Default.Equals(o.Type, panelType));
 		}
 
 		public override MBaseView HideCurrentPanel() {
