@@ -34,10 +34,10 @@ using System.Linq;
 		{
 			yield return new WaitForSeconds(delay);
 			// The clip is looked up after the wait, so changes to the list during the delay apply.
-			var tmp = clips.SingleOrDefault(o => o.type == type);
-			if(tmp != null)
+			var clipData = clips.SingleOrDefault(o => o.type == type);
+			if(clipData != null)
 			{
-				 source.clip = tmp.clip;
+				 source.clip = clipData.clip;
 				 source.volume = volume;
 				 source.Play();
 			}

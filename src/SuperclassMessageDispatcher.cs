@@ -34,7 +34,7 @@ public static class QuickCall<T>
         }
     }
 
-    public static void Invoke(T oType)
+    public static void Invoke(T message)
     {
         // Listeners are copied out before calling so a handler can register or remove listeners
         // without breaking the loop.
@@ -43,7 +43,7 @@ public static class QuickCall<T>
        
         for (int i = 0; i < listenersCopy.Length; i++)
         {
-            Invoke(listenersCopy[i].Handler, oType);
+            Invoke(listenersCopy[i].Handler, message);
         }
     }
 
