@@ -13,7 +13,7 @@ public abstract class GameWorld : TestWorld
     protected void Start(string playerName = "")
     {
         PlayerPrefs.SetInt("tutorialDone", 1);
-        PlayerPrefs.SetString("playerName", playerName);
+        PlayerPrefs.SetString(GameState_Settings.PlayerNameKey, playerName);
         SceneBuilder.Build();
         Run("wait 1");
     }
@@ -48,7 +48,7 @@ public class GameTests : GameWorld
     string Head => Find<SkinHellper>().rendererHead.sprite.name;
 
     [Fact]
-    public void Job1_StartShowsMenuWithStoredSkinAndTheTutorialOnlyTheFirstTime()
+    public void StartShowsMenuWithStoredSkinAndTheTutorialOnlyTheFirstTime()
     {
         PlayerPrefs.SetInt("skin_Head", 2);
         SceneBuilder.Build();
@@ -64,7 +64,7 @@ public class GameTests : GameWorld
     }
 
     [Fact]
-    public void Job2_TutorialTurnsItsObjectsOnAndCloseRemovesIt()
+    public void TutorialTurnsItsObjectsOnAndCloseRemovesIt()
     {
         Start();
         Assert.Contains("Tip:", Run("click Tutorial", "wait 0.5", "look"));
@@ -78,7 +78,7 @@ public class GameTests : GameWorld
     }
 
     [Fact]
-    public void Job3_MoreGamesOpensTheStoreOfThePlatform()
+    public void MoreGamesOpensTheStoreOfThePlatform()
     {
         Start();
         var android = Run("click MoreGames", "wait 0.5", "click Rex", "click Snatch");
@@ -92,7 +92,7 @@ public class GameTests : GameWorld
     }
 
     [Fact]
-    public void Job4_ProfileEditsAndSavesTheSkinAndName()
+    public void ProfileEditsAndSavesTheSkinAndName()
     {
         Start();
         Run("click Settings", "wait 0.5");
@@ -119,7 +119,7 @@ public class GameTests : GameWorld
     }
 
     [Fact]
-    public void Job5_LobbySeatsThePlayerAndThreeBots()
+    public void LobbySeatsThePlayerAndThreeBots()
     {
         Start("Ace");
         Assert.Contains("Waiting: Connecting...", Run("click Lobby", "look"));
@@ -137,7 +137,7 @@ public class GameTests : GameWorld
     }
 
     [Fact]
-    public void Job6_RaceCountsDownFliesAndFinishes()
+    public void RaceCountsDownFliesAndFinishes()
     {
         Random.InitState(3);
         Start("Ace");
@@ -166,7 +166,7 @@ public class GameTests : GameWorld
     }
 
     [Fact]
-    public void Job7_QuitPopupGoesBackOrEndsTheRun()
+    public void QuitPopupGoesBackOrEndsTheRun()
     {
         Race();
         Assert.Contains("[BackToGame]", Run("click Quit", "wait 0.5", "look"));
@@ -179,7 +179,7 @@ public class GameTests : GameWorld
     }
 
     [Fact]
-    public void Job8_ResultListsFinishersAndMenuShowsTheAd()
+    public void ResultListsFinishersAndMenuShowsTheAd()
     {
         MoveTo(Race(), 149.9f);
         var first = Run("wait 1", "look");
@@ -201,7 +201,7 @@ public class GameTests : GameWorld
     }
 
     [Fact]
-    public void Job9_KeySWritesAScreenshot()
+    public void KeySWritesAScreenshot()
     {
         Start();
         Run("key S");
@@ -212,7 +212,7 @@ public class GameTests : GameWorld
     }
 
     [Fact]
-    public void Job10_MusicAndEffectsPlayThroughSoundManager()
+    public void MusicAndEffectsPlayThroughSoundManager()
     {
         Start();
         Run("wait 1.5");
